@@ -19,6 +19,14 @@ namespace UnityEngine
             }
         }
 
+        internal override void OnDisabled()
+        {
+            if (playing)
+            {
+                Stop();
+            }
+        }
+
         public void Stop()
         {
             playing = false;

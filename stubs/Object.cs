@@ -101,6 +101,10 @@ namespace UnityEngine
                 return;
             }
             activeSelf = value;
+            if (!value && GetComponent<Rigidbody>() is Rigidbody body)
+            {
+                body.velocity = body.angularVelocity = default;
+            }
             if (!Engine.building)
             {
                 Engine.Log(name + (value ? " activated" : " deactivated"));
@@ -163,7 +167,24 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                if (isEnabled && !value)
+                {
+                    OnDisabled();
+                }
+                isEnabled = value;
+            }
+        }
+
+        internal virtual void OnDisabled()
+        {
+        }
     }
 
     public class MonoBehaviour : Behaviour
