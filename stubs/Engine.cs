@@ -133,7 +133,7 @@ namespace UnityEngine
     {
         public static float deltaTime => 0.02f;
 
-        public static float time => Engine.frame * 0.02f;
+        internal static float time => Engine.frame * 0.02f;
     }
 
     public enum KeyCode
@@ -248,7 +248,7 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public Scene(string name, int buildIndex)
+        internal Scene(string name, int buildIndex)
         {
             this.name = name;
             this.buildIndex = buildIndex;

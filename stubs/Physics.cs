@@ -9,7 +9,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] builtInLayers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-        public int value;
+        internal int value;
 
         public static implicit operator int(LayerMask mask) => mask.value;
 
@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        internal Vector3 origin, direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
