@@ -46,7 +46,7 @@ public class JobTests : Play
         Assert.Equal(1100, JumpGameManager.targetScore);
         Vector3 next = Find("GroundManager").transform.position;
         Vector3 target = Engine.objects.Last(o => o.name == "Ground(Clone)").transform.position;
-        float distance = Vector3Distance(Where("Player"), target);
+        float distance = GroundDistance(Where("Player"), target);
         Assert.InRange(distance, 5, 9);
         string charge = Run("hold Space", "wait " + (System.Math.Sqrt(distance * 9.81 / 200) - 0.02).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.Contains("Player AudioSource Play", charge);
@@ -55,13 +55,13 @@ public class JobTests : Play
         Assert.Contains("instantiated Ground(Clone) at " + next, landing);
         Assert.Contains("ScoreSound AudioSource Play", landing);
         Assert.Equal(1200, JumpGameManager.targetScore);
-        Assert.True(Vector3Distance(Where("Player"), target) < 1.5f);
+        Assert.True(GroundDistance(Where("Player"), target) < 1.5f);
         Vector3 seen = Get<JumpGameCam>("JumpGameCam").targetPos;
-        Assert.True(Vector3Distance(seen, target) < 1.5f);
+        Assert.True(GroundDistance(seen, target) < 1.5f);
         Assert.Equal(seen.z - 10, Where("JumpGameCam").z, 1);
     }
 
-    static float Vector3Distance(Vector3 a, Vector3 b) => (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.z - b.z) * (a.z - b.z));
+    static float GroundDistance(Vector3 a, Vector3 b) => (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.z - b.z) * (a.z - b.z));
 
     [Fact]
     public void Job04ViewersEaseAndDrainWithoutSpace()
