@@ -18,8 +18,10 @@ namespace UnityEngine
         internal static bool building;
         internal static int frame;
         internal static object pendingScene;
-        internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-        static readonly List<(MonoBehaviour owner, IEnumerator routine, float at)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
+        /// <summary>
+        /// Invokes and coroutine steps, each with the time it is due.
+        /// </summary>
+        internal static readonly List<(Action run, float at)> due = new List<(Action, float)>();
         static readonly Dictionary<string, (int index, Action build)> scenes = new Dictionary<string, (int, Action)>();
 
         public static void AddScene(string name, int buildIndex, Action build)
@@ -42,12 +44,9 @@ namespace UnityEngine
             Physics.Step();
             Each("Update");
             float now = Time.time + 0.001f;
-            var dueInvokes = invokes.FindAll(i => i.at <= now);
-            invokes.RemoveAll(i => i.at <= now);
-            dueInvokes.ForEach(i => i.owner.Send(i.method));
-            var dueRoutines = routines.FindAll(r => r.at <= now);
-            routines.RemoveAll(r => r.at <= now);
-            dueRoutines.ForEach(r => Resume(r.owner, r.routine));
+            var ready = due.FindAll(d => d.at <= now);
+            due.RemoveAll(d => d.at <= now);
+            ready.ForEach(d => d.run());
             Input.EndFrame();
             if (pendingScene != null)
             {
@@ -63,8 +62,7 @@ namespace UnityEngine
             var scene = scenes.First(s => s.Key.Equals(pendingScene) || s.Value.index.Equals(pendingScene));
             pendingScene = null;
             objects.Clear();
-            invokes.Clear();
-            routines.Clear();
+            due.Clear();
             Physics.touching.Clear();
             SceneManager.active = new Scene(scene.Key, scene.Value.index);
             building = true;
@@ -102,7 +100,7 @@ namespace UnityEngine
             {
                 if (routine.MoveNext())
                 {
-                    routines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0)));
+                    due.Add((() => Resume(owner, routine), Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0)));
                 }
             });
         }

@@ -210,7 +210,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add((this, methodName, Time.time + time));
+            Engine.due.Add((() => Send(methodName), Time.time + time));
         }
 
         public void StartCoroutine(IEnumerator routine)
