@@ -49,6 +49,13 @@ public static class Program
                 Input.SetMouseButton(false);
                 Engine.Frame();
                 break;
+            case "drag":
+                Input.mousePosition = ScreenPoint(words.Skip(1).ToArray());
+                Input.SetMouseButton(true);
+                break;
+            case "drop":
+                Input.SetMouseButton(false);
+                break;
             case "touch":
                 // As on a touch screen, the pointer follows the finger.
                 Input.mousePosition = ScreenPoint(words.Skip(1).ToArray());

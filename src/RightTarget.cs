@@ -177,11 +177,11 @@ public class RightTarget : MonoBehaviour
 
 
         }
-        else
+        else if (!Input.GetMouseButton(0))
         {
 
-            // This branch also runs every frame with no touch on desktop, so mouse-held colliders
-            // come back on and the drag ends there.
+            // With no touch and no mouse button held, the held item's colliders come back on and the
+            // drag ends.
             if (targetObject)
             {
                 //for boxcollider

@@ -153,7 +153,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static bool mouseDown, mouseUp;
+        static bool mouseHeld, mouseDown, mouseUp;
         static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
@@ -165,6 +165,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+
+        public static bool GetMouseButton(int button) => mouseHeld;
 
         public static bool GetMouseButtonDown(int button) => mouseDown;
 
@@ -182,8 +184,12 @@ namespace UnityEngine
 
         public static void SetMouseButton(bool pressed)
         {
-            mouseDown |= pressed;
-            mouseUp |= !pressed;
+            if (mouseHeld != pressed)
+            {
+                mouseHeld = pressed;
+                mouseDown |= pressed;
+                mouseUp |= !pressed;
+            }
         }
 
         /// <summary>

@@ -109,7 +109,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07TouchDragsAnItemAndAClickActsOnce()
+    public void Job07TouchOrMouseDragsAnItemAndActsOnce()
     {
         Run("load 1", "touch MiniCam", "wait 0.1", "touch 3 5.5 -35", "wait 0.1");
         Assert.True(Find("DragPlane").activeSelf);
@@ -124,6 +124,9 @@ public class JobTests : Play
         Assert.False(Find("DragPlane").activeSelf);
         Run("lift");
         Assert.Single(Regex.Matches(Run("click Cat", "wait 0.1"), "Cat AudioSource Play"));
+        Run("wait 0.1", "drag MiniCam", "wait 0.1", "drag -3 5.5 -35", "wait 0.1", "drop", "wait 0.5");
+        Assert.Equal(-3, Where("MiniCam").x, 1);
+        Assert.True(Get<BoxCollider>("MiniCam").enabled);
     }
 
     [Fact]
