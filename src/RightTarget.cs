@@ -125,8 +125,8 @@ public class RightTarget : MonoBehaviour
             {
                 transform.position = boxHit.point;
 
-                // On touch, grabbing and TouchPhone repeat every frame the finger stays down, not
-                // just once.
+                // On touch, grabbing repeats every frame the finger stays down; the phone and the cat
+                // answer only as it comes down.
                 if (boxHit.collider.gameObject.tag != "Table")
                 {
                     targetObject = boxHit.collider.gameObject;
@@ -155,13 +155,13 @@ public class RightTarget : MonoBehaviour
                     }
 
                     //for phone
-                    if (targetObject.GetComponent<Phone>())
+                    if (targetObject.GetComponent<Phone>() && touch.phase == TouchPhase.Began)
                     {
                         targetObject.GetComponent<Phone>().TouchPhone();
                     }
 
                     //for cat
-                    if (targetObject.GetComponent<Cat>())
+                    if (targetObject.GetComponent<Cat>() && touch.phase == TouchPhase.Began)
                     {
                         targetObject.GetComponent<Cat>().catAudio.Play();
                     }

@@ -142,9 +142,17 @@ namespace UnityEngine
         R
     }
 
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary
+    }
+
     public struct Touch
     {
         public Vector3 position;
+        public TouchPhase phase;
     }
 
     /// <summary>
@@ -197,7 +205,8 @@ namespace UnityEngine
         /// </summary>
         public static void SetTouch(Vector3? position)
         {
-            touches = position == null ? new Touch[0] : new[] { new Touch { position = position.Value } };
+            TouchPhase phase = touches.Length == 0 ? TouchPhase.Began : TouchPhase.Moved;
+            touches = position == null ? new Touch[0] : new[] { new Touch { position = position.Value, phase = phase } };
         }
 
         internal static void EndFrame()
@@ -205,6 +214,10 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
             mouseDown = mouseUp = false;
+            if (touches.Length > 0)
+            {
+                touches[0].phase = TouchPhase.Stationary;
+            }
         }
     }
 

@@ -124,6 +124,7 @@ public class JobTests : Play
         Assert.False(Find("DragPlane").activeSelf);
         Run("lift");
         Assert.Single(Regex.Matches(Run("click Cat", "wait 0.1"), "Cat AudioSource Play"));
+        Assert.Single(Regex.Matches(Run("touch Cat", "wait 0.1", "lift"), "Cat AudioSource Play"));
         Run("wait 0.1", "drag MiniCam", "wait 0.1", "drag -3 5.5 -35", "wait 0.1", "drop", "wait 0.5");
         Assert.Equal(-3, Where("MiniCam").x, 1);
         Assert.True(Get<BoxCollider>("MiniCam").enabled);
@@ -155,6 +156,9 @@ public class JobTests : Play
         Assert.Equal(2, phone.phoneState);
         Run("click Phone");
         Assert.Equal(0, phone.phoneState);
+        phone.phoneTimer = 10;
+        Run("wait 0.04", "touch Phone", "wait 0.1", "lift");
+        Assert.Equal(2, phone.phoneState);
 
         Run("load 1");
         Get<Phone>("Phone").phoneTimer = 10;
