@@ -131,7 +131,7 @@ public class GameManager : MonoBehaviour
 
         // The lowScore flag makes this fire once; score starts at 1000, so falling below 100 needs
         // a long neglect.
-        if(JumpGameManager.score<100&&!lowScore)
+        if(JumpGameManager.score<100&&!lowScore&&!gameCompleted)
         {
             lowScore = true;
             gameOver = true;
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
             TakeOutFoodComeIn();
         }
 
-        if(noLight)
+        if(noLight&&!gameCompleted)
         {
             gameOver = true;
             noLightTexture.SetActive(true);

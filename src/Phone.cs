@@ -81,7 +81,10 @@ public class Phone : MonoBehaviour
     private void FoodManFindAnimationCompleted()
     {
         // Called by a delayed Invoke; answering the phone later does not cancel queued calls.
-        GameManager.gameOver = true;
+        if(!GameManager.gameCompleted)
+        {
+            GameManager.gameOver = true;
+        }
     }
 
 

@@ -45,13 +45,16 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void CompletedLevelUnlocksTheNextAndNextLoadsIt()
+    public void CompletedLevelStaysWonUnlocksTheNextAndNextLoadsIt()
     {
         Run("load 1");
         Get<Sliders>("Sliders").currentIncome = 1000;
         Run("wait 1");
         Assert.Equal(540, Where("CompletedPanel").y, 0);
         Assert.Equal(2, Menu.levelArrived);
+        WaitUntil(output => JumpGameManager.score < 100, 120);
+        Run("wait 0.02");
+        Assert.False(GameManager.gameOver);
         Run("ui Next", "wait 2.1");
         Assert.Equal("Level2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Run("ui Menu", "wait 0.02");
