@@ -18,9 +18,9 @@ public class JumpMan : MonoBehaviour
     }
 
     /// <summary>
-    /// GetKeyDown and GetKeyUp in FixedUpdate can miss a press on frames with no physics step.
+    /// In Update, not FixedUpdate, so GetKeyDown and GetKeyUp see every press.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if(Input.GetKeyDown(KeyCode.Space))
         {
