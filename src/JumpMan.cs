@@ -45,8 +45,8 @@ public class JumpMan : MonoBehaviour
 
         if(readyForJimp)
         {
-           // The squash grows with charge time; past 1 second the y scale turns zero or negative.
-           transform.localScale = new Vector3(1, 1-jumpTimer, 1);
+           // The squash grows with charge time, down to a tenth of the height.
+           transform.localScale = new Vector3(1, Mathf.Clamp(1-jumpTimer, 0.1f, 1), 1);
         }
     }
 
