@@ -7,7 +7,7 @@ public class JumpMan : MonoBehaviour
     /// <summary>
     /// Static so RightTarget can ignore touches while a jump is charging.
     /// </summary>
-    public static bool readyForJimp;
+    public static bool readyForJump;
     public AudioSource readyAudio;
     public AudioSource getScoreAudio;
     public Vector3 rebornPos;
@@ -26,7 +26,7 @@ public class JumpMan : MonoBehaviour
         {
             FButtonDown();
         }
-        if(readyForJimp)
+        if(readyForJump)
         {
             jumpTimer += Time.deltaTime;
         }
@@ -43,7 +43,7 @@ public class JumpMan : MonoBehaviour
         }
 
 
-        if(readyForJimp)
+        if(readyForJump)
         {
            // The squash grows with charge time, down to a tenth of the height.
            transform.localScale = new Vector3(1, Mathf.Clamp(1-jumpTimer, 0.1f, 1), 1);
@@ -66,14 +66,14 @@ public class JumpMan : MonoBehaviour
 
     public void FButtonDown()
     {
-        readyForJimp = true;
+        readyForJump = true;
         jumpTimer = 0;
         readyAudio.Play();
     }
 
     public void FButtonUp()
     {
-        readyForJimp = false;
+        readyForJump = false;
         PlayerJump(jumpTimer);       
         readyAudio.Stop();
         transform.localScale = new Vector3(1, 1, 1);

@@ -115,7 +115,7 @@ public class RightTarget : MonoBehaviour
         }
 
         //mobile
-        if (Input.touchCount > 0&&!JumpMan.readyForJimp)
+        if (Input.touchCount > 0&&!JumpMan.readyForJump)
         {
             Touch touch = Input.GetTouch(0);
             RaycastHit boxHit;
