@@ -35,10 +35,10 @@ public class ExampleWheelController : MonoBehaviour
 
         }
         //motion vectors generation
-        float mA = (-m_Rigidbody.angularVelocity.x) / 100;
+        float motionAmount = (-m_Rigidbody.angularVelocity.x) / 100;
         if (motionVectorRenderer)
         {
-            motionVectorRenderer.material.SetFloat(Uniforms._MotionAmount, Mathf.Clamp(mA, -.25f, .25f));
+            motionVectorRenderer.material.SetFloat(Uniforms._MotionAmount, Mathf.Clamp(motionAmount, -.25f, .25f));
         }
     }
 }
