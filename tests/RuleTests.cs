@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on, at their bounds and on their error paths.
+/// The rules that the game rests on, at their bounds and on their error paths.
 /// </summary>
 public class RuleTests : Play
 {

@@ -6,12 +6,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, numbered as in its list of jobs.
+/// One test for each thing the game does.
 /// </summary>
-public class JobTests : Play
+public class GameTests : Play
 {
     [Fact]
-    public void Job01MenuSlidesOnePanelInAndQuits()
+    public void MenuSlidesOnePanelInAndQuits()
     {
         Run("load 0", "ui Levels", "wait 0.5");
         Assert.Equal(540, Where("LevelsPanel").y, 0);
@@ -27,7 +27,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02LevelButtonLoadsThroughLoadingScene()
+    public void LevelButtonLoadsThroughLoadingScene()
     {
         Run("load 0", "ui Level1", "wait 1.02");
         Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
@@ -40,7 +40,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03JumpLandsOnTheNextPlatform()
+    public void JumpLandsOnTheNextPlatform()
     {
         Run("load 1", "wait 0.1");
         Assert.Equal(1100, JumpGameManager.targetScore);
@@ -64,7 +64,7 @@ public class JobTests : Play
     static float GroundDistance(Vector3 a, Vector3 b) => (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.z - b.z) * (a.z - b.z));
 
     [Fact]
-    public void Job04ViewersEaseAndDrainWithoutSpace()
+    public void ViewersEaseAndDrainWithoutSpace()
     {
         Run("load 1", "wait 1");
         Assert.Equal("观看: " + (int)JumpGameManager.score, Get<Text>("ViewerText").text);
@@ -77,7 +77,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05TipEveryTenSecondsShownForTwo()
+    public void TipEveryTenSecondsShownForTwo()
     {
         Run("load 1", "wait 10.04");
         Match tip = Regex.Match(Get<Text>("TipText").text, "^观众[甲乙丙丁戊]打赏(\\d+)$");
@@ -90,7 +90,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06LostLevelShowsFaceThenPanelAndRetries()
+    public void LostLevelShowsFaceThenPanelAndRetries()
     {
         Run("load 1");
         string lost = WaitUntil(output => GameManager.gameOver);
@@ -109,7 +109,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07TouchOrMouseDragsAnItemAndActsOnce()
+    public void TouchOrMouseDragsAnItemAndActsOnce()
     {
         Run("load 1", "touch MiniCam", "wait 0.1", "touch 3 5.5 -35", "wait 0.1");
         Assert.True(Find("DragPlane").activeSelf);
@@ -131,7 +131,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08LampGoesDarkAndAClickRelightsIt()
+    public void LampGoesDarkAndAClickRelightsIt()
     {
         Run("load 1");
         WaitUntil(output => output.Contains("Lamp AudioSource Play"), 7);
@@ -145,7 +145,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09PhoneRingsAndUnansweredBringsTheFoodMan()
+    public void PhoneRingsAndUnansweredBringsTheFoodMan()
     {
         Run("load 1");
         Phone phone = Get<Phone>("Phone");
@@ -174,7 +174,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10CatLeapsKnocksTheWebcamFallsAndComesBack()
+    public void CatLeapsKnocksTheWebcamFallsAndComesBack()
     {
         Run("load 1", "wait 6.98");
         Assert.Contains("Cat AudioSource Play", Run("wait 0.1"));
@@ -190,7 +190,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11WebcamOffCentreShowsTheFaceAndLoses()
+    public void WebcamOffCentreShowsTheFaceAndLoses()
     {
         Run("load 1", "touch MiniCam", "wait 0.1", "touch 0.7 5.5 -35", "wait 0.1", "lift", "wait 0.1");
         Assert.Equal(0.7f, Get<Slider>("FaceSlider").value, 1);
@@ -204,7 +204,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12MicOffCentreShowsTheNoMicIcon()
+    public void MicOffCentreShowsTheNoMicIcon()
     {
         Run("load 1", "touch Mic", "wait 0.1", "touch 2 5.5 -40", "wait 0.1", "lift", "wait 0.1");
         Assert.True(Find("NoMicIcon").activeSelf);
@@ -213,7 +213,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13LeftHandPressesWhileSpaceIsHeld()
+    public void LeftHandPressesWhileSpaceIsHeld()
     {
         Run("load 1", "wait 0.5");
         Assert.Equal(6, Where("LeftHand").y, 2);
@@ -224,13 +224,13 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14RKeyMovesTheMainCamera()
+    public void RKeyMovesTheMainCamera()
     {
         Assert.Contains("Main Camera Animator trigger move\n", Run("load 1", "hold R", "wait 0.02", "release R"));
     }
 
     [Fact]
-    public void Job15WheelSpinsAndItsMotionAmountFollows()
+    public void WheelSpinsAndItsMotionAmountFollows()
     {
         Run("load Wheel", "hold UpArrow", "wait 0.3");
         Material material = Get<MeshRenderer>("Wheel").material;
